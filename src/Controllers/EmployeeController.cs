@@ -10,7 +10,6 @@ using System.Data.Entity;
 using System.Web.UI;
 using System.IO;
 using System.Web.ModelBinding;
-using MELROREN.Models.ViewModel;
 using PagedList;
 
 

@@ -12,10 +12,9 @@ namespace MELROREN.Controllers
 
         public ActionResult Index()
         {
-            // UtcNow.Date truncates to midnight UTC before converting, so the result is 06:00
-            // Bangladesh time (UTC+6) of the UTC calendar day, e.g. 2024-03-01 00:00 UTC gives
-            // 2024-03-01 06:00.
-            DateTime bdTime = ToBdTIme(DateTime.UtcNow.Date);
+            // The current moment in Bangladesh time (UTC+6), so after 18:00 UTC it is already the
+            // next day there.
+            DateTime bdTime = ToBdTIme(DateTime.UtcNow);
             DateTime oneMonthBefore = bdTime.AddMonths(-1).Date;
 
             // Dashboard figures are fixed at zero; the computed dates are not used here.
@@ -38,9 +37,10 @@ namespace MELROREN.Controllers
 
         public static DateTime ToBdTIme(DateTime dateTime)
         {
-            // ConvertTimeFromUtc throws if the argument's Kind is Local; FindSystemTimeZoneById
-            // throws if the Windows zone id is absent.
-            return TimeZoneInfo.ConvertTimeFromUtc(dateTime, TimeZoneInfo.FindSystemTimeZoneById("Bangladesh Standard Time"));
+            // ConvertTimeFromUtc throws if the argument's Kind is Local. Windows names the zone
+            // "Bangladesh Standard Time", Linux by its IANA id "Asia/Dhaka".
+            var zoneId = Environment.OSVersion.Platform == PlatformID.Win32NT ? "Bangladesh Standard Time" : "Asia/Dhaka";
+            return TimeZoneInfo.ConvertTimeFromUtc(dateTime, TimeZoneInfo.FindSystemTimeZoneById(zoneId));
         }
 
         public ActionResult About()

@@ -1,0 +1,1 @@
+<%@ Application Inherits="MELROREN.MvcApplication" Language="C#" %>

@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+using System.Web.Mvc;
+using MELROREN.Controllers;
+using MELROREN.Models;
+using MELROREN.Models.DATAMODEL;
+using Xunit;
+
+namespace MELROREN.Tests
+{
+    public class HomeTests : TestDatabase
+    {
+        [Fact]
+        public void DashboardReturnsItsViewWithTheFigures()
+        {
+            var result = (ViewResult)new HomeController().Index();
+            Assert.Equal(0, result.ViewBag.totalSale);
+            Assert.Equal(0, result.ViewData["Stocks"]);
+        }
+
+        [Fact]
+        public void BangladeshTimeIsSixHoursAheadOfUtc()
+        {
+            var utc = new DateTime(2024, 3, 1, 19, 30, 0, DateTimeKind.Utc);
+            Assert.Equal(new DateTime(2024, 3, 2, 1, 30, 0), HomeController.ToBdTIme(utc));
+        }
+
+        [Fact]
+        public void AnEntitySavedThroughTheContextReadsBack()
+        {
+            using (var db = new ApplicationDbContext())
+            {
+                db.FiscalYears.Add(new FiscalYear { YearName = "2024-25" });
+                db.SaveChanges();
+            }
+            using (var db = new ApplicationDbContext())
+            {
+                Assert.Equal("2024-25", db.FiscalYears.Single().YearName);
+            }
+        }
+    }
+}

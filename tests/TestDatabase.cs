@@ -1,0 +1,24 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+
+namespace MELROREN.Tests
+{
+    /// <summary>Gives each test class a new database made from the schema script.</summary>
+    public abstract class TestDatabase
+    {
+        protected TestDatabase()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "melroren-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir);
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(dir, "test.db")))
+            using (var command = connection.CreateCommand())
+            {
+                connection.Open();
+                command.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "schema.sql"));
+                command.ExecuteNonQuery();
+            }
+        }
+    }
+}
