@@ -1,6 +1,10 @@
 using System;
 using System.Data.SQLite;
 using System.IO;
+using Xunit;
+
+// Every test class points the one DataDirectory at its own database, so they take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MELROREN.Tests
 {
