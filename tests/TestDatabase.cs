@@ -3,12 +3,12 @@ using System.Data.SQLite;
 using System.IO;
 using Xunit;
 
-// Every test class points the one DataDirectory at its own database, so they take turns.
+// Every test points the one DataDirectory at its own database, so they take turns.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MELROREN.Tests
 {
-    /// <summary>Gives each test class a new database made from the schema script.</summary>
+    /// <summary>Gives each test a new database made from the schema script.</summary>
     public abstract class TestDatabase
     {
         protected TestDatabase()
