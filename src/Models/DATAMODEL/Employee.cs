@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 
 namespace MELROREN.Models.DATAMODEL
 {
@@ -9,7 +10,9 @@ namespace MELROREN.Models.DATAMODEL
         public string Name { get; set; }
         public string Designation { get; set; }
         public string EmployeeCode { get; set; }
+        [DisplayFormat(DataFormatString = "{0:yyyy-MM-dd}")]
         public DateTime JoiningDate { get; set; }
+        [DisplayFormat(DataFormatString = "{0:yyyy-MM-dd}")]
         public DateTime DateOfBirth { get; set; }
         public Gender Gender { get; set; }
         public string BloodGroup { get; set; }
