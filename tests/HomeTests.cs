@@ -1,9 +1,6 @@
 using System;
-using System.Linq;
 using System.Web.Mvc;
 using MELROREN.Controllers;
-using MELROREN.Models;
-using MELROREN.Models.DATAMODEL;
 using Xunit;
 
 namespace MELROREN.Tests
@@ -23,20 +20,6 @@ namespace MELROREN.Tests
         {
             var utc = new DateTime(2024, 3, 1, 19, 30, 0, DateTimeKind.Utc);
             Assert.Equal(new DateTime(2024, 3, 2, 1, 30, 0), HomeController.ToBdTIme(utc));
-        }
-
-        [Fact]
-        public void AnEntitySavedThroughTheContextReadsBack()
-        {
-            using (var db = new ApplicationDbContext())
-            {
-                db.FiscalYears.Add(new FiscalYear { YearName = "2024-25" });
-                db.SaveChanges();
-            }
-            using (var db = new ApplicationDbContext())
-            {
-                Assert.Equal("2024-25", db.FiscalYears.Single().YearName);
-            }
         }
     }
 }

@@ -46,8 +46,8 @@ namespace MELROREN.Controllers
                     {
                         AccountHeadId = g.Key.AccountHeadId,
                         AccountHeadName = g.Key.HeadName,
-                        DebitTotal = (decimal)g.Sum(x => x.Debit),
-                        CreditTotal = (decimal)g.Sum(x => x.Credit)
+                        DebitTotal = g.Sum(x => x.Debit) ?? 0,
+                        CreditTotal = g.Sum(x => x.Credit) ?? 0
                     });
 
                 model.AccountBalances = balances.ToList();
@@ -109,8 +109,8 @@ namespace MELROREN.Controllers
                 {
                     AccountHeadId = g.Key.AccountHeadId,
                     AccountHeadName = g.Key.HeadName,
-                    DebitTotal = (decimal)g.Sum(x => x.Debit),
-                    CreditTotal = (decimal)g.Sum(x => x.Credit)
+                    DebitTotal = g.Sum(x => x.Debit) ?? 0,
+                    CreditTotal = g.Sum(x => x.Credit) ?? 0
                 }).ToList();
         }
     }

@@ -29,7 +29,7 @@ namespace MELROREN.Controllers.PROD
             {
                 var head = group.Key;
                 // Null sums become 0; assets come out positive when debits exceed credits.
-                var amount = group.Sum(v => v.Debit - v.Credit) ?? 0;
+                var amount = group.Sum(v => (v.Debit ?? 0) - (v.Credit ?? 0));
 
                 var item = new BalanceSheetItem
                 {

@@ -33,7 +33,7 @@ namespace MELROREN.Controllers.PROD
                                     .Select(g => new IncomeStatementItem
                                     {
                                         HeadName = g.Key,
-                                        Amount = g.Sum(x => x.Credit - x.Debit) ?? 0
+                                        Amount = g.Sum(x => (x.Credit ?? 0) - (x.Debit ?? 0))
                                     }).ToList();
 
             // Expenses use debit minus credit so normal expense postings show as positive, the
@@ -43,7 +43,7 @@ namespace MELROREN.Controllers.PROD
                                     .Select(g => new IncomeStatementItem
                                     {
                                         HeadName = g.Key,
-                                        Amount = g.Sum(x => x.Debit - x.Credit) ?? 0
+                                        Amount = g.Sum(x => (x.Debit ?? 0) - (x.Credit ?? 0))
                                     }).ToList();
 
             return View(model);
