@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Web;
 using System.Web.Mvc;
 using MELROREN.Controllers;
 using MELROREN.Models;
@@ -31,6 +32,11 @@ namespace MELROREN.Tests
             return ((HttpStatusCodeResult)result).StatusCode;
         }
 
+        class Script : HttpPostedFileBase
+        {
+            public override string FileName => "shell.aspx";
+        }
+
         [Fact]
         public void IndexSearchesNameCodeAndContactSortsBothWaysAndPagesByTen()
         {
@@ -54,8 +60,7 @@ namespace MELROREN.Tests
                 Assert.Equal(2, db.Employee.Include("Educations").Single().Educations.Count);
             }
 
-            controller.ModelState.AddModelError("JoiningDate", "The JoiningDate field is required.");
-            var view = (ViewResult)controller.Create(new Employee(), null, null);
+            var view = (ViewResult)controller.Create(new Employee(), new Script(), null);
             Assert.False(view.ViewData.ModelState.IsValid);
             Assert.NotNull(view.ViewBag.DesignationList);
             Assert.NotNull(view.ViewBag.DegreeList);
@@ -64,7 +69,9 @@ namespace MELROREN.Tests
         [Fact]
         public void EditAnswers400And404AndSavesAValidPost()
         {
-            var id = Save(new Employee());
+            var id = Save(new Employee { Designation = "Technician" });
+            Assert.Equal("Technician", ((SelectList)((ViewResult)new EmployeeController().Edit(id)).ViewBag.DesignationList).Single(i => i.Selected).Text);
+            Assert.False(((ViewResult)new EmployeeController().Edit(new Employee { EmployeeId = id }, new Script())).ViewData.ModelState.IsValid);
             Assert.Equal(400, Status(new EmployeeController().Edit((int?)null)));
             Assert.Equal(404, Status(new EmployeeController().Edit(id + 1)));
 

@@ -76,7 +76,7 @@ namespace MELROREN.Tests
         public void BalanceSheetSortsHeadsIntoItsSectionsAndLeavesIncomeAndExpenseOut()
         {
             var model = (BalanceSheetViewModel)((ViewResult)new BalanceSheetItemController().BalanceSheet()).Model;
-            Assert.Equal("Cash 140 Loan -50 Capital -20", string.Join(" ", new[] { model.Assets, model.Liabilities, model.Equity }.Select(s => s.Single().HeadName + " " + (int)s.Single().Amount)));
+            Assert.Equal("Cash 140 Loan 50 Capital 20", string.Join(" ", new[] { model.Assets, model.Liabilities, model.Equity }.Select(s => s.Single().HeadName + " " + (int)s.Single().Amount)));
         }
 
         [Fact]

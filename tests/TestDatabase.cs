@@ -8,7 +8,6 @@ using Xunit;
 
 namespace MELROREN.Tests
 {
-    /// <summary>Gives each test a new database made from the schema script.</summary>
     public abstract class TestDatabase
     {
         protected TestDatabase()

@@ -52,6 +52,7 @@ namespace MELROREN.Controllers
             HttpPostedFileBase ImageFile,
             List<EmployeeEducation> Educations)
         {
+            CheckImage(ImageFile);
             if (ModelState.IsValid)
             {
                 if (ImageFile != null && ImageFile.ContentLength > 0)
@@ -62,7 +63,7 @@ namespace MELROREN.Controllers
                         Directory.CreateDirectory(uploadDir);
                     }
 
-                    string fileName = Path.GetFileName(ImageFile.FileName);
+                    string fileName = Guid.NewGuid() + Path.GetExtension(ImageFile.FileName);
                     string filePath = Path.Combine(uploadDir, fileName);
                     ImageFile.SaveAs(filePath);
 
@@ -168,7 +169,8 @@ namespace MELROREN.Controllers
               "Officer",
               "Developer",
               "Designer",
-              "Support"
+              "Support",
+              "Software Engineer", "System Analyst", "HR Manager", "Accounts Officer", "Technician"
                 },employee.Designation);
 
             return View(employee);
@@ -180,6 +182,7 @@ namespace MELROREN.Controllers
         [ValidateAntiForgeryToken]
         public ActionResult Edit(Employee model, HttpPostedFileBase ImageFile)
         {
+            CheckImage(ImageFile);
             if (ModelState.IsValid)
             {
                 var employee = db.Employee.Find(model.EmployeeId);
@@ -213,7 +216,7 @@ namespace MELROREN.Controllers
                 {
                     var fileName = Path.GetFileNameWithoutExtension(ImageFile.FileName);
                     var extension = Path.GetExtension(ImageFile.FileName);
-                    var newFileName = fileName + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + extension;
+                    var newFileName = fileName + "_" + Guid.NewGuid() + extension;
                     var path = Path.Combine(Server.MapPath("~/Uploads/EmployeeImages/"), newFileName);
                     Directory.CreateDirectory(Server.MapPath("~/Uploads/EmployeeImages/"));
                     ImageFile.SaveAs(path);
@@ -243,7 +246,8 @@ namespace MELROREN.Controllers
               "Officer",
               "Developer",
               "Designer",
-              "Support"
+              "Support",
+              "Software Engineer", "System Analyst", "HR Manager", "Accounts Officer", "Technician"
                 },model.Designation);
 
             return View(model);
@@ -271,6 +275,15 @@ namespace MELROREN.Controllers
 
 
 
+
+        // Only image files are kept, so the server runs no upload from the web root.
+        private void CheckImage(HttpPostedFileBase imageFile)
+        {
+            if (imageFile != null && !new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(Path.GetExtension(imageFile.FileName).ToLowerInvariant()))
+            {
+                ModelState.AddModelError("ImageFile", "The photo must be a .jpg, .jpeg, .png or .gif file.");
+            }
+        }
 
         protected override void Dispose(bool disposing)
         {

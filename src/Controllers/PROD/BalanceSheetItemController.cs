@@ -28,8 +28,8 @@ namespace MELROREN.Controllers.PROD
             foreach (var group in balanceQuery)
             {
                 var head = group.Key;
-                // Null sums become 0; assets come out positive when debits exceed credits.
-                var amount = group.Sum(v => (v.Debit ?? 0) - (v.Credit ?? 0));
+                // Null sums become 0; assets show debits less credits, liabilities and equity the reverse.
+                var amount = group.Sum(v => (v.Debit ?? 0) - (v.Credit ?? 0)) * (head.HeadType == "Asset" ? 1 : -1);
 
                 var item = new BalanceSheetItem
                 {
