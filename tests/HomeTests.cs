@@ -19,7 +19,7 @@ namespace MELROREN.Tests
         public void BangladeshTimeIsSixHoursAheadOfUtc()
         {
             var utc = new DateTime(2024, 3, 1, 19, 30, 0, DateTimeKind.Utc);
-            Assert.Equal(new DateTime(2024, 3, 2, 1, 30, 0), HomeController.ToBdTIme(utc));
+            Assert.Equal(new DateTime(2024, 3, 2, 1, 30, 0), HomeController.ToBdTime(utc));
         }
     }
 }

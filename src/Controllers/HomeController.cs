@@ -14,7 +14,7 @@ namespace MELROREN.Controllers
         {
             // The current moment in Bangladesh time (UTC+6), so after 18:00 UTC it is already the
             // next day there.
-            DateTime bdTime = ToBdTIme(DateTime.UtcNow);
+            DateTime bdTime = ToBdTime(DateTime.UtcNow);
             DateTime oneMonthBefore = bdTime.AddMonths(-1).Date;
 
             // Dashboard figures are fixed at zero; the computed dates are not used here.
@@ -35,7 +35,7 @@ namespace MELROREN.Controllers
             return View();
         }
 
-        public static DateTime ToBdTIme(DateTime dateTime)
+        public static DateTime ToBdTime(DateTime dateTime)
         {
             // ConvertTimeFromUtc throws if the argument's Kind is Local. Windows names the zone
             // "Bangladesh Standard Time", Linux by its IANA id "Asia/Dhaka".
