@@ -261,13 +261,13 @@ namespace MELROREN.Controllers
                 return new HttpStatusCodeResult(HttpStatusCode.BadRequest);
             }
 
-            Employee employees = db.Employee.Include("Educations").FirstOrDefault(e => e.EmployeeId == id);
-            if (employees == null)
+            Employee employee = db.Employee.Include("Educations").FirstOrDefault(e => e.EmployeeId == id);
+            if (employee == null)
             {
                 return HttpNotFound();
             }
 
-            return View(employees);
+            return View(employee);
         }
 
 
